@@ -159,7 +159,7 @@ namespace Telerik.XamarinForms.Common.Android
 
             if (value is Java.Lang.Short)
             {
-                var shortValue = (short)((sbyte)value);
+                var shortValue = (short)value;
                 if (clrType == typeof(NullableShort))
                 {
                     return new NullableShort(shortValue);

@@ -1,0 +1,10 @@
+/*
+ * A native object that carries a .NET instance.
+ */
+namespace Telerik.XamarinForms.Common
+{
+    public interface IConvertibleObject<O>
+    {
+        O Instance { get; }
+    }
+}
