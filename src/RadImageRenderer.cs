@@ -102,7 +102,7 @@ namespace Telerik.XamarinForms.Common.Android
             }
 
             // loaded a new image, fire the IsLoading event
-            ((IElementController)this.Element).SetValueFromRenderer(Xamarin.Forms.Image.IsLoadingProperty, true);
+            ((IImageController)this.Element).SetIsLoading(true);
             // SkipInvalidate makes the view drop its next Invalidate call, once.
             var img = this.Control as RadImageView;
             if (img != null)
@@ -172,7 +172,7 @@ namespace Telerik.XamarinForms.Common.Android
                 this.Element.HeightRequest -= 1;
                 this.Element.WidthRequest -= 1;
 
-                ((IElementController)this.Element).SetValueFromRenderer(Xamarin.Forms.Image.IsLoadingProperty, false);
+                ((IImageController)this.Element).SetIsLoading(false);
                 ((IVisualElementController)this.Element).NativeSizeChanged();
             }
         }

@@ -281,11 +281,8 @@ namespace Android.Views
 
         public int Bottom { get; private set; }
 
-        public int InvalidateCount { get; private set; }
-
         public virtual void Invalidate()
         {
-            this.InvalidateCount++;
         }
 
         public void Measure(int widthMeasureSpec, int heightMeasureSpec)
@@ -327,19 +324,9 @@ namespace Android.Views
         {
         }
 
-        public int ChildCount
-        {
-            get { return this.children.Count; }
-        }
-
         public void AddView(View child)
         {
             this.children.Add(child);
-        }
-
-        public View GetChildAt(int index)
-        {
-            return this.children[index];
         }
     }
 }
