@@ -1,7 +1,7 @@
 /*
  * Wraps a value-format description as a native IFunction for native controls. Double input is
  * formatted with the Zero, Single or Plural pattern, chosen by its value. Any other input falls
- * back to its own ToString text.
+ * back to its own ToString text, and a null input to the NullValue text.
  */
 using System;
 using Com.Telerik.Android.Common;
@@ -26,7 +26,7 @@ namespace Telerik.XamarinForms.Common.Android
         public Java.Lang.Object Apply(Java.Lang.Object obj)
         {
             var value = obj as Java.Lang.Double;
-            if (value != null && this.formatter != null)
+            if (this.formatter != null)
             {
                 if (value != null)
                 {
@@ -45,13 +45,13 @@ namespace Telerik.XamarinForms.Common.Android
                         return string.Format(this.formatter.Plural, value);
                     }
                 }
-                else if (this.formatter.NullValue != null)
+                else if (obj == null && this.formatter.NullValue != null)
                 {
                     return this.formatter.NullValue;
                 }
             }
 
-            return obj.ToString();
+            return obj != null ? obj.ToString() : null;
         }
     }
 }

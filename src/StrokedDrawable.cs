@@ -19,9 +19,9 @@ namespace Telerik.XamarinForms.Common.Android
 
         public StrokedDrawable(Color backgroundColor, Color strokeColor, double strokeWidth, Location strokeLocation) : base(backgroundColor.ToAndroid())
         {
-            // The given width is passed through FromPixels, and all drawing uses the converted
-            // value.
-            this.strokeWidth = (float)Forms.Context.FromPixels(strokeWidth);
+            // The given width is in device-independent units and is passed through ToPixels, and
+            // all drawing uses the converted value.
+            this.strokeWidth = (float)Forms.Context.ToPixels(strokeWidth);
             this.location = strokeLocation;
             this.strokePaint = new Graphics.Paint()
             {

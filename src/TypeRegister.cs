@@ -38,6 +38,7 @@ using NullableUInt16 = System.Nullable<ushort>;
 using NullableUInt32 = System.Nullable<uint>;
 using Type = System.Type;
 using System;
+using System.Globalization;
 
 namespace Telerik.XamarinForms.Common.Android
 {
@@ -109,7 +110,7 @@ namespace Telerik.XamarinForms.Common.Android
             // do not pass through binary floating point; 0.1 stays exactly 0.1.
             if (value is Java.Math.BigDecimal)
             {
-                var decimalValue = decimal.Parse(((Java.Math.BigDecimal)value).ToString());
+                var decimalValue = decimal.Parse(((Java.Math.BigDecimal)value).ToString(), NumberStyles.Float, CultureInfo.InvariantCulture);
 
                 if (clrType == typeof(NullableDecimal))
                 {
@@ -303,7 +304,7 @@ namespace Telerik.XamarinForms.Common.Android
             // the BigDecimal branch in GetObjectCore.
             if (value is decimal)
             {
-                return new Java.Math.BigDecimal(value.ToString());
+                return new Java.Math.BigDecimal(((decimal)value).ToString(CultureInfo.InvariantCulture));
             }
 
             return null;

@@ -141,7 +141,8 @@ namespace Java.Math
     /// <summary>Keeps the decimal digits it was made from.</summary>
     public sealed class BigDecimal : Java.Lang.Object
     {
-        public BigDecimal(string value) : base(decimal.Parse(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture)) { }
+        /// <summary>Keeps the text as given, as Java's toString does; text that is not a number throws.</summary>
+        public BigDecimal(string value) : base(value) { decimal.Parse(value, NumberStyles.Float, CultureInfo.InvariantCulture); }
     }
 }
 

@@ -47,6 +47,21 @@ namespace Telerik.XamarinForms.Common.Android.Tests
             Assert.Null(new object().ToJavaObject());
             Assert.Null(((Java.Lang.Object)null).ToObject());
 
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            var comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            System.Globalization.CultureInfo.CurrentCulture = comma;
+            try
+            {
+                Assert.Equal(0.1m, 0.1m.ToJavaObject().ToObject());
+                Assert.Equal(0.0000001m, new Java.Math.BigDecimal("1E-7").ToObject());
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+
             var unknown = new Java.Lang.Object();
             var wrapped = Assert.IsType<ConvertibleObject<object>>(unknown.ToObject(typeof(int)));
             Assert.Same(unknown, wrapped.Instance);
@@ -117,6 +132,8 @@ namespace Telerik.XamarinForms.Common.Android.Tests
             Assert.Equal("2.5 items", formatter.Apply(new Java.Lang.Double(2.5)).ToString());
             Assert.Equal("7", formatter.Apply(new Java.Lang.Integer(7)).ToString());
             Assert.Equal("0", new AndroidNumberFormatter(new ValueFormat()).Apply(new Java.Lang.Double(0)).ToString());
+            Assert.Null(formatter.Apply(null));
+            Assert.Equal("empty", new AndroidNumberFormatter(new ValueFormat { NullValue = "empty" }).Apply(null).ToString());
         }
 
         [Fact]
@@ -138,13 +155,13 @@ namespace Telerik.XamarinForms.Common.Android.Tests
             Assert.Equal(2, canvas.Drawn.Count);
             Assert.Equal(new[] { 0f, 0f, 100f, 50f }, Edges(canvas.Drawn[0].Key));
             Assert.Equal(255, canvas.Drawn[0].Value.Color.R);
-            Assert.Equal(new[] { 2f, 2f, 98f, 48f }, Edges(canvas.Drawn[1].Key));
+            Assert.Equal(new[] { 8f, 8f, 92f, 42f }, Edges(canvas.Drawn[1].Key));
             Assert.Same(Paint.Style.Stroke, canvas.Drawn[1].Value.GetStyle());
-            Assert.Equal(4f, canvas.Drawn[1].Value.StrokeWidth);
+            Assert.Equal(16f, canvas.Drawn[1].Value.StrokeWidth);
             Assert.Equal(255, canvas.Drawn[1].Value.Color.B);
 
             canvas = this.Draw(Location.Bottom);
-            Assert.Equal(new[] { 0f, 46f, 100f, 50f }, Edges(canvas.Drawn[1].Key));
+            Assert.Equal(new[] { 0f, 34f, 100f, 50f }, Edges(canvas.Drawn[1].Key));
             Assert.Same(Paint.Style.Fill, canvas.Drawn[1].Value.GetStyle());
 
             Assert.Single(this.Draw(Location.None).Drawn);
