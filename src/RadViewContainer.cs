@@ -20,7 +20,7 @@ namespace Telerik.XamarinForms.Common.Android
 
         /// <summary>
         /// A view that is not already a Layout goes into a new Grid, so the renderer always gets a
-        /// layout. Parent is assigned after that, so the given parent is the value that stays.
+        /// layout. The given parent is then assigned to that layout, which holds the view.
         /// </summary>
         public RadViewContainer(View view, View parent) : base(Forms.Context)
         {
@@ -33,7 +33,7 @@ namespace Telerik.XamarinForms.Common.Android
                     grid.Children.Add(view);
                     layout = grid;
                 }
-                view.Parent = parent;
+                layout.Parent = parent;
                 this.renderer = Platform.CreateRenderer(layout);
                 this.AddView(this.renderer.ViewGroup);
             }
@@ -66,7 +66,8 @@ namespace Telerik.XamarinForms.Common.Android
         /// <summary>
         /// Each axis is resolved on its own. Exactly takes the spec size, AtMost takes the smaller
         /// of the request (in pixels) and the spec, and an unspecified mode takes the request. For
-        /// example, AtMost 500 px with a request of 300 px measures 300.
+        /// example, AtMost 500 px with a request of 300 px measures 300. With no request (-1) the
+        /// spec size stands in for it.
         /// </summary>
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {
@@ -77,8 +78,8 @@ namespace Telerik.XamarinForms.Common.Android
 
                 var widthSpec = MeasureSpec.GetSize(widthMeasureSpec);
                 var heightSpec = MeasureSpec.GetSize(heightMeasureSpec);
-                var elementHeight = (int)this.Context.ToPixels(this.renderer.Element.HeightRequest);
-                var elementWidth = (int)this.Context.ToPixels(this.renderer.Element.WidthRequest);
+                var elementHeight = this.renderer.Element.HeightRequest < 0 ? heightSpec : (int)this.Context.ToPixels(this.renderer.Element.HeightRequest);
+                var elementWidth = this.renderer.Element.WidthRequest < 0 ? widthSpec : (int)this.Context.ToPixels(this.renderer.Element.WidthRequest);
 
                 int measuredWDimension = -1;
                 if (widthMode == MeasureSpecMode.Exactly)

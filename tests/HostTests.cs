@@ -68,6 +68,15 @@ namespace Telerik.XamarinForms.Common.Android.Tests
 
             container.Layout(0, 0, 300, 60);
             Assert.Equal(new Rectangle(0, 0, 150, 30), view.Bounds);
+
+            container = new RadViewContainer(new StackLayout(), null);
+            container.Measure(MeasureSpec.MakeMeasureSpec(500, MeasureSpecMode.AtMost), MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified));
+            Assert.Equal(new[] { 500, 0 }, new[] { container.MeasuredWidth, container.MeasuredHeight });
+
+            var parent = new ContentView();
+            var label = new Label();
+            new RadViewContainer(label, parent);
+            Assert.Same(parent, Assert.IsType<Grid>(label.Parent).Parent);
         }
 
         [Fact]
