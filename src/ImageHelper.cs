@@ -57,7 +57,7 @@ namespace Telerik.XamarinForms.Common.Android
 
             Bitmap bitmap = null;
 
-            bitmap = await handler.LoadImageAsync(source, context);
+            bitmap = handler != null ? await handler.LoadImageAsync(source, context) : null;
 
             return bitmap;
         }

@@ -93,6 +93,10 @@ namespace Telerik.XamarinForms.Common.Android
             System.Action setNewBitmap = null;
 
             Bitmap loadedBitmap = null;
+            if (this.Element == null)
+            {
+                return;
+            }
             var source = this.Element.Source;
 
             if (previous != null && Equals(previous.Source, this.Element.Source))
@@ -102,7 +106,7 @@ namespace Telerik.XamarinForms.Common.Android
             }
 
             // loaded a new image, fire the IsLoading event
-            ((IImageController)this.Element).SetIsLoading(true);
+            ((Activity)this.Context).RunOnUiThread(() => ((IImageController)this.Element).SetIsLoading(true));
             // SkipInvalidate makes the view drop its next Invalidate call, once.
             var img = this.Control as RadImageView;
             if (img != null)
