@@ -138,10 +138,9 @@ namespace Java.Lang
 
 namespace Java.Math
 {
-    /// <summary>Keeps the decimal digits it was made from.</summary>
+    /// <summary>Keeps the text it was made from, as Java's toString does; text that is not a number throws.</summary>
     public sealed class BigDecimal : Java.Lang.Object
     {
-        /// <summary>Keeps the text as given, as Java's toString does; text that is not a number throws.</summary>
         public BigDecimal(string value) : base(value) { decimal.Parse(value, NumberStyles.Float, CultureInfo.InvariantCulture); }
     }
 }

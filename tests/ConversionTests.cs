@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using CultureInfo = System.Globalization.CultureInfo;
 using Android.Graphics;
 using Android.Widget;
 using Java.Util;
@@ -47,11 +48,11 @@ namespace Telerik.XamarinForms.Common.Android.Tests
             Assert.Null(new object().ToJavaObject());
             Assert.Null(((Java.Lang.Object)null).ToObject());
 
-            var culture = System.Globalization.CultureInfo.CurrentCulture;
-            var comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+            var culture = CultureInfo.CurrentCulture;
+            var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
             comma.NumberFormat.NumberDecimalSeparator = ",";
             comma.NumberFormat.NumberGroupSeparator = ".";
-            System.Globalization.CultureInfo.CurrentCulture = comma;
+            CultureInfo.CurrentCulture = comma;
             try
             {
                 Assert.Equal(0.1m, 0.1m.ToJavaObject().ToObject());
@@ -59,7 +60,7 @@ namespace Telerik.XamarinForms.Common.Android.Tests
             }
             finally
             {
-                System.Globalization.CultureInfo.CurrentCulture = culture;
+                CultureInfo.CurrentCulture = culture;
             }
 
             var unknown = new Java.Lang.Object();
