@@ -27,7 +27,6 @@ using NullableFloat = System.Nullable<float>;
 using NullableInt = System.Nullable<int>;
 using NullableLong = System.Nullable<long>;
 using NullableShort = System.Nullable<short>;
-using NullableSingle = System.Nullable<float>;
 using NullableDateTime = System.Nullable<System.DateTime>;
 using NullableDecimal = System.Nullable<decimal>;
 using SByte = System.SByte;
@@ -102,8 +101,8 @@ namespace Telerik.XamarinForms.Common.Android
             // from ToString, so parsing that name restores the original value.
             if (value is AndroidEnum)
             {
-                var enumm = value as AndroidEnum;
-                return Enum.Parse(enumm.EnumType, enumm.MemberName);
+                var androidEnum = value as AndroidEnum;
+                return Enum.Parse(androidEnum.EnumType, androidEnum.MemberName);
             }
 
             // The BigDecimal's text form is parsed instead of reading a double, so decimal digits
@@ -180,7 +179,7 @@ namespace Telerik.XamarinForms.Common.Android
 
             if (value is Java.Lang.Double)
             {
-                var doubleValue = (double)(double)value;
+                var doubleValue = (double)value;
                 if (clrType == typeof(NullableDouble))
                 {
                     return new NullableDouble(doubleValue);
@@ -190,7 +189,7 @@ namespace Telerik.XamarinForms.Common.Android
 
             if (value is Java.Lang.Float)
             {
-                var floatValue = (float)(float)value;
+                var floatValue = (float)value;
                 if (clrType == typeof(NullableFloat))
                 {
                     return new NullableFloat(floatValue);
@@ -285,11 +284,11 @@ namespace Telerik.XamarinForms.Common.Android
             }
             if (value is double)
             {
-                return (JavaDouble)((double)((double)value));
+                return (JavaDouble)(double)value;
             }
             if (value is float)
             {
-                return (JavaFloat)((float)((float)value));
+                return (JavaFloat)(float)value;
             }
             if (value is char)
             {
@@ -366,7 +365,7 @@ namespace Telerik.XamarinForms.Common.Android
             {
                 return typeof(Java.Lang.Double);
             }
-            if (type == typeof(float) || type == typeof(NullableSingle))
+            if (type == typeof(float) || type == typeof(NullableFloat))
             {
                 return typeof(Java.Lang.Float);
             }
