@@ -55,11 +55,7 @@ namespace Telerik.XamarinForms.Common.Android
         {
             IImageSourceHandler handler = GetHandler(source);
 
-            Bitmap bitmap = null;
-
-            bitmap = handler != null ? await handler.LoadImageAsync(source, context) : null;
-
-            return bitmap;
+            return handler != null ? await handler.LoadImageAsync(source, context) : null;
         }
     }
 }

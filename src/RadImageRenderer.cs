@@ -89,9 +89,6 @@ namespace Telerik.XamarinForms.Common.Android
         /// </summary>
         async void UpdateBitmapAsync(Image previous)
         {
-            System.Action setNull = null;
-            System.Action setNewBitmap = null;
-
             Bitmap loadedBitmap = null;
             if (this.Element == null)
             {
@@ -115,14 +112,10 @@ namespace Telerik.XamarinForms.Common.Android
             }
 
             var activity = this.Context as Activity;
-            if (setNull == null)
-            {
-                setNull = new System.Action(this.SetNull);
-            }
 
             // Clearing the old image on the UI thread before loading keeps a stale picture from
             // showing while the new one loads.
-            activity.RunOnUiThread(setNull);
+            activity.RunOnUiThread(this.SetNull);
 
             if (source != null) // Load the bitmap
                 {
@@ -131,9 +124,7 @@ namespace Telerik.XamarinForms.Common.Android
                 {
                     try
                     {
-                        var bitmap = await handler.LoadImageAsync(source, this.Context);
-
-                        loadedBitmap = bitmap;
+                        loadedBitmap = await handler.LoadImageAsync(source, this.Context);
                     }
                     catch (TaskCanceledException)
                     {
@@ -144,16 +135,9 @@ namespace Telerik.XamarinForms.Common.Android
                 }
             }
 
-            {
-                if (setNewBitmap == null)
-                {
-                    // The lambda captures the source read at the start of the load. ApplyBitmap
-                    // uses it to tell whether Source changed while loading.
-                    setNewBitmap = () => this.ApplyBitmap(loadedBitmap, source);
-                }
-
-                activity.RunOnUiThread(setNewBitmap);
-            }
+            // The lambda captures the source read at the start of the load. ApplyBitmap uses it to
+            // tell whether Source changed while loading.
+            activity.RunOnUiThread(() => this.ApplyBitmap(loadedBitmap, source));
         }
 
         void ApplyBitmap(Bitmap bitmap, ImageSource source)
