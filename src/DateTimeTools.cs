@@ -28,9 +28,9 @@ namespace Telerik.XamarinForms.Common.Android
 
         public static DateTime ToDateTime(this long timestamp)
         {
-            // Milliseconds are first cut to whole seconds and then scaled by 10,000,000 ticks per
-            // second, so 1500 becomes 1 second, which is 10,000,000 ticks after the epoch.
-            return new DateTime(timestamp/1000*10000000 + Timestamp);
+            // Milliseconds are first cut to whole seconds and then scaled by the ticks per second,
+            // so 1500 becomes 1 second, which is 10,000,000 ticks after the epoch.
+            return new DateTime(timestamp/1000*TimeSpan.TicksPerSecond + Timestamp);
         }
 
         public static DateTime ToLocalDateTime(this long timestamp)
@@ -57,9 +57,8 @@ namespace Telerik.XamarinForms.Common.Android
             var calendarMinute = calendar.Get(CalendarField.Minute);
             var calendarSecond = calendar.Get(CalendarField.Second);
 
-            var dateTime = new DateTime(calendarYear, calendarMonth, calendarDay, calendarHour, calendarMinute,
+            return new DateTime(calendarYear, calendarMonth, calendarDay, calendarHour, calendarMinute,
                 calendarSecond);
-            return dateTime;
         }
 
         public static long ToJavaGlobalTimestamp(this DateTime date)
@@ -101,7 +100,7 @@ namespace Telerik.XamarinForms.Common.Android
         {
             // Integer division drops any fraction of a second, so callers that multiply by 1000
             // always get whole-second milliseconds.
-            return (date.Ticks - Timestamp) / 10000000;
+            return (date.Ticks - Timestamp) / TimeSpan.TicksPerSecond;
         }
     }
 }

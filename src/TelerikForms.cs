@@ -20,8 +20,7 @@ namespace Telerik.XamarinForms.Common.Android
 
             // Device.GetAssemblies is reached through reflection by name, and First throws if no
             // such method exists.
-            IEnumerable<MethodInfo> methodsEnumerable = typeof(Device).GetRuntimeMethods().Where(c => c.Name == "GetAssemblies");
-			var method = methodsEnumerable.First();
+            var method = typeof(Device).GetRuntimeMethods().Where(c => c.Name == "GetAssemblies").First();
 			var assemblies = method.Invoke(null, null) as Assembly[];
 			foreach (var item in assemblies)
 			{
