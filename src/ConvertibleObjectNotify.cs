@@ -20,7 +20,7 @@ namespace Telerik.XamarinForms.Common.Android
         /// confirms that no other thread changed it in between, so concurrent subscriptions are not
         /// lost.
         /// </summary>
-        PropertyChangedEventHandler bg;
+        PropertyChangedEventHandler propertyChanged;
         public event PropertyChangedEventHandler PropertyChanged
         {
             add
@@ -29,10 +29,10 @@ namespace Telerik.XamarinForms.Common.Android
               PropertyChangedEventHandler desired;
               do
               {
-                initial = bg;
+                initial = propertyChanged;
                 desired = (PropertyChangedEventHandler)Delegate.Combine(initial, value);
               }
-              while (System.Threading.Interlocked.CompareExchange(ref bg, desired, initial) != initial);
+              while (System.Threading.Interlocked.CompareExchange(ref propertyChanged, desired, initial) != initial);
             }
             remove
             {
@@ -40,10 +40,10 @@ namespace Telerik.XamarinForms.Common.Android
                 PropertyChangedEventHandler desired;
                 do
                 {
-                    initial = bg;
+                    initial = propertyChanged;
                     desired = (PropertyChangedEventHandler)Delegate.Remove(initial, value);
                 }
-                while (System.Threading.Interlocked.CompareExchange(ref bg, desired, initial) != initial);
+                while (System.Threading.Interlocked.CompareExchange(ref propertyChanged, desired, initial) != initial);
             }
         }
 
@@ -55,10 +55,10 @@ namespace Telerik.XamarinForms.Common.Android
         /// </summary>
         protected void OnPropertyCanged([System.Runtime.CompilerServices.CallerMemberName]string propertyName = null)
         {
-            var pc = bg;
-            if(pc != null)
+            var handler = propertyChanged;
+            if(handler != null)
             {
-                pc(this, new PropertyChangedEventArgs(propertyName));
+                handler(this, new PropertyChangedEventArgs(propertyName));
             }
         }
     }

@@ -81,35 +81,35 @@ namespace Telerik.XamarinForms.Common.Android
                 var elementHeight = this.renderer.Element.HeightRequest < 0 ? heightSpec : (int)this.Context.ToPixels(this.renderer.Element.HeightRequest);
                 var elementWidth = this.renderer.Element.WidthRequest < 0 ? widthSpec : (int)this.Context.ToPixels(this.renderer.Element.WidthRequest);
 
-                int measuredWDimension = -1;
+                int measuredWidth = -1;
                 if (widthMode == MeasureSpecMode.Exactly)
                 {
-                    measuredWDimension = widthSpec;
+                    measuredWidth = widthSpec;
                 }
                 else if (widthMode == MeasureSpecMode.AtMost)
                 {
-                    measuredWDimension = Math.Min(elementWidth, widthSpec);
+                    measuredWidth = Math.Min(elementWidth, widthSpec);
                 }
                 else
                 {
-                    measuredWDimension = elementWidth;
+                    measuredWidth = elementWidth;
                 }
 
-                int measuredHDimension = -1;
+                int measuredHeight = -1;
                 if (heightMode == MeasureSpecMode.Exactly)
                 {
-                    measuredHDimension = heightSpec;
+                    measuredHeight = heightSpec;
                 }
                 else if (heightMode == MeasureSpecMode.AtMost)
                 {
-                    measuredHDimension = Math.Min(elementHeight, heightSpec);
+                    measuredHeight = Math.Min(elementHeight, heightSpec);
                 }
                 else
                 {
-                    measuredHDimension = elementHeight;
+                    measuredHeight = elementHeight;
                 }
 
-                this.SetMeasuredDimension(measuredWDimension, measuredHDimension);
+                this.SetMeasuredDimension(measuredWidth, measuredHeight);
             }
             else
             {
