@@ -1,5 +1,5 @@
 /*
- * Does the host's part, as an Android app and Xamarin.Forms would, then runs each job of the
+ * Does the host's part, as an Android app and Xamarin.Forms would, then calls each part of the
  * library once on input made here and prints what comes back.
  */
 using System;
@@ -34,7 +34,7 @@ static class AndroidTypeMappingsExtensions
 {
     static void Load()
     {
-        Console.WriteLine("1. AndroidTypeMappingsExtensions.Load called by TelerikForms.Init");
+        Console.WriteLine("Start-up: AndroidTypeMappingsExtensions.Load called by TelerikForms.Init");
     }
 }
 
@@ -54,32 +54,32 @@ static class Program
         TelerikForms.Init();
 
         var note = new Note { Text = "exported" };
-        Console.WriteLine("1. Note -> {0} -> {1}", note.ToJavaObject().GetType().Name, ((Note)note.ToJavaObject().ToObject(typeof(Note))).Text);
+        Console.WriteLine("Exported converter: Note -> {0} -> {1}", note.ToJavaObject().GetType().Name, ((Note)note.ToJavaObject().ToObject(typeof(Note))).Text);
         foreach (var value in new object[] { Aspect.Fill, 12.50m, new DateTime(2024, 3, 5, 6, 7, 8), (short)1000, "text", 'c', 200u })
         {
             var native = value.ToJavaObject();
-            Console.WriteLine("2./3. {0} -> {1} -> {2}", value, native.GetType().Name, native.ToObject(value.GetType()));
+            Console.WriteLine("Round trip: {0} -> {1} -> {2}", value, native.GetType().Name, native.ToObject(value.GetType()));
         }
-        Console.WriteLine("3. unknown Java object -> {0}", new Java.Lang.Object().ToObject().GetType().Name);
-        Console.WriteLine("4. int? -> {0}, DateTime -> {1}", typeof(int?).ToNativeType().Name, typeof(DateTime).ToJavaClass().Name);
+        Console.WriteLine("Unknown Java object -> {0}", new Java.Lang.Object().ToObject().GetType().Name);
+        Console.WriteLine("Native types: int? -> {0}, DateTime -> {1}", typeof(int?).ToNativeType().Name, typeof(DateTime).ToJavaClass().Name);
 
         var color = Xamarin.Forms.Color.FromRgba(1, 0.5, 0, 1).ToAndroidColor();
         var size = new Xamarin.Forms.Size(10.9, 20).ToAndroidSize(true);
-        Console.WriteLine("5. colour {0},{1},{2},{3}; size in pixels {4}x{5}; dashes {6}; AspectFill -> CenterCrop {7}", color.R, color.G, color.B, color.A, size.Width, size.Height,
+        Console.WriteLine("Graphics: colour {0},{1},{2},{3}; size in pixels {4}x{5}; dashes {6}; AspectFill -> CenterCrop {7}", color.R, color.G, color.B, color.A, size.Width, size.Height,
             string.Join(" ", new[] { 4.0, 2.0 }.ToDashPathEffect().Intervals), Aspect.AspectFill.ToScaleType() == global::Android.Widget.ImageView.ScaleType.CenterCrop);
 
         var calendar = new DateTime(2024, 3, 5, 6, 7, 8).ToJavaCalendar();
-        Console.WriteLine("6. Java month {0}; back {1}; 1500 ms -> {2}", calendar.Get(CalendarField.Month), calendar.ToDateTime(), 1500L.ToDateTime());
-        Console.WriteLine("7. {0}", new AndroidDateFormatter("dddd d MMMM yyyy").Apply(calendar));
+        Console.WriteLine("Dates: Java month {0}; back {1}; 1500 ms -> {2}", calendar.Get(CalendarField.Month), calendar.ToDateTime(), 1500L.ToDateTime());
+        Console.WriteLine("Date formatter: {0}", new AndroidDateFormatter("dddd d MMMM yyyy").Apply(calendar));
         var numbers = new AndroidNumberFormatter(new ValueFormat());
-        Console.WriteLine("8. {0} / {1} / {2} / {3}", numbers.Apply(new Java.Lang.Double(0)), numbers.Apply(new Java.Lang.Double(1)), numbers.Apply(new Java.Lang.Double(3)), numbers.Apply(new Java.Lang.Integer(5)));
+        Console.WriteLine("Number formatter: {0} / {1} / {2} / {3}", numbers.Apply(new Java.Lang.Double(0)), numbers.Apply(new Java.Lang.Double(1)), numbers.Apply(new Java.Lang.Double(3)), numbers.Apply(new Java.Lang.Integer(5)));
 
         var function = new Function<Java.Lang.Integer, Java.Lang.String>(value => (Java.Lang.String)("squared " + (int)value * (int)value));
-        var procedure = new Procedure<Java.Lang.String>(value => Console.WriteLine("9. procedure got '{0}'", value));
+        var procedure = new Procedure<Java.Lang.String>(value => Console.WriteLine("Function and procedure: got '{0}'", value));
         procedure.Apply(function.Apply(new Java.Lang.Integer(7)));
 
         var notify = new ConvertibleObjectNotify<Note>(note);
-        Console.WriteLine("10. wrapper holds '{0}'", notify.Instance.Text);
+        Console.WriteLine("Notify wrapper holds '{0}'", notify.Instance.Text);
 
         var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "example-image.bin");
         File.WriteAllBytes(file, new byte[] { 1, 2, 3, 4 });
@@ -90,20 +90,20 @@ static class Program
         await Render(image, () => image.Source = ImageSource.FromFile(file + ".missing"), renderer);
 
         var drawable = await ImageHelper.GetBitmapDrawableAsync(ImageSource.FromFile(file), Forms.Context);
-        Console.WriteLine("12. BitmapDrawable of {0} bytes", drawable.Bitmap.Data.Length);
+        Console.WriteLine("Image helper: BitmapDrawable of {0} bytes", drawable.Bitmap.Data.Length);
 
         var view = new StackLayout { WidthRequest = 100, HeightRequest = 50 };
         var container = new RadViewContainer(view, null);
         container.Measure(MeasureSpec.MakeMeasureSpec(1000, MeasureSpecMode.AtMost), MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified));
         container.Layout(0, 0, container.MeasuredWidth, container.MeasuredHeight);
-        Console.WriteLine("13. measured {0}x{1} px; view laid out at {2}", container.MeasuredWidth, container.MeasuredHeight, view.Bounds);
+        Console.WriteLine("View container: measured {0}x{1} px; view laid out at {2}", container.MeasuredWidth, container.MeasuredHeight, view.Bounds);
 
         var stroked = new StrokedDrawable(Xamarin.Forms.Color.White, Xamarin.Forms.Color.Black, 4, Location.All) { Bounds = new global::Android.Graphics.Rect(0, 0, 100, 50) };
         var canvas = new Canvas();
         stroked.Draw(canvas);
         foreach (var drawn in canvas.Drawn)
         {
-            Console.WriteLine("14. rect ({0},{1})-({2},{3}) width {4}", drawn.Key.Left, drawn.Key.Top, drawn.Key.Right, drawn.Key.Bottom, drawn.Value.StrokeWidth);
+            Console.WriteLine("Stroked drawable: rect ({0},{1})-({2},{3}) width {4}", drawn.Key.Left, drawn.Key.Top, drawn.Key.Right, drawn.Key.Bottom, drawn.Value.StrokeWidth);
         }
     }
 
@@ -123,7 +123,7 @@ static class Program
         await done.Task;
         image.PropertyChanged -= handler;
         var bitmap = renderer.Control.Drawable as BitmapDrawable;
-        Console.WriteLine("11. {0}: {1}, scale type CenterCrop {2}", image.Source, bitmap != null ? "bitmap of " + bitmap.Bitmap.Data.Length + " bytes" : "no image",
+        Console.WriteLine("Image renderer: {0}: {1}, scale type CenterCrop {2}", image.Source, bitmap != null ? "bitmap of " + bitmap.Bitmap.Data.Length + " bytes" : "no image",
             renderer.Control.GetScaleType() == global::Android.Widget.ImageView.ScaleType.CenterCrop);
     }
 }

@@ -7,7 +7,6 @@
 using System;
 using System.Reflection;
 using System.Linq;
-using System.Collections.Generic;
 using Xamarin.Forms;
 
 namespace Telerik.XamarinForms.Common.Android
