@@ -102,16 +102,16 @@ namespace Telerik.XamarinForms.Common.Android
                 return;
             }
 
+            var activity = this.Context as Activity;
+
             // loaded a new image, fire the IsLoading event
-            ((Activity)this.Context).RunOnUiThread(() => ((IImageController)this.Element).SetIsLoading(true));
+            activity.RunOnUiThread(() => ((IImageController)this.Element).SetIsLoading(true));
             // SkipInvalidate makes the view drop its next Invalidate call, once.
             var img = this.Control as RadImageView;
             if (img != null)
             {
                 img.SkipInvalidate();
             }
-
-            var activity = this.Context as Activity;
 
             // Clearing the old image on the UI thread before loading keeps a stale picture from
             // showing while the new one loads.
